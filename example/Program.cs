@@ -187,13 +187,7 @@ public class Host
                     s.panel = levels[l];
                     s.nextlvl = levels[l + 1];
                     Btn("pause", levels[l], s.pauseAct);
-                    var h = Hud(levels[l], s.ReplayLevel, s.BackToMenu, true);
-                    s.score = h.score;
-                    s.timer = h.timer;
-                    s.replay = h.replay;
-                    s.next = h.next;
-                    s.win = h.win;
-                    s.lost = h.lose;
+                    Hud(s, levels[l], s.ReplayLevel, s.BackToMenu);
                     s.pause = Panel("paused", levels[l], "Paused");
                 }
                 break;
@@ -219,14 +213,7 @@ public class Host
                     {
                         s.panel = levels[l];
                     }
-                    var h = Hud(levels[l], () => s.Retry(), () => s.BackToMenu(), true);
-                    s.txt = h.score;
-                    s.timer = h.timer;
-                    s.replay = h.replay;
-                    s.next = h.next;
-                    s.watch = h.watch;
-                    s.finish = h.win;
-                    s.lose = h.lose;
+                    Hud((MonoBehaviour)s, levels[l], () => s.Retry(), () => s.BackToMenu());
                 }
                 break;
             case 4:
@@ -238,13 +225,7 @@ public class Host
                     s.t = 10;
                     s.panel = levels[l];
                     s.nextlvl = levels[l + 1];
-                    var h = Hud(levels[l], s.Retry, s.BackToMenu, true);
-                    s.score = h.score;
-                    s.timer = h.timer;
-                    s.retry = h.replay;
-                    s.next = h.next;
-                    s.win = h.win;
-                    s.lose = h.lose;
+                    Hud(s, levels[l], s.Retry, s.BackToMenu);
                 }
                 break;
             case 5:
@@ -254,14 +235,7 @@ public class Host
                 s5.text = Label("target", levels[0], "");
                 s5.say = 2;
                 s5.time = 10;
-                var h5 = Hud(levels[0], s5.Retry, s5.BackToMenu, true);
-                s5.rekord = h5.score;
-                s5.timer = h5.timer;
-                s5.retry = h5.replay;
-                s5.next = h5.next;
-                s5.watch = h5.watch;
-                s5.win = h5.win;
-                s5.lose = h5.lose;
+                Hud(s5, levels[0], s5.Retry, s5.BackToMenu);
                 break;
             case 6:
                 levels = Levels(root, 1, false);
@@ -274,12 +248,7 @@ public class Host
                     int direction = d;
                     Btn(arrows[d], levels[0], () => s6.Select(direction));
                 }
-                var h6 = Hud(levels[0], s6.Retry, s6.BackToMenu, false);
-                s6.txt = h6.score;
-                s6.timer = h6.timer;
-                s6.watch = h6.watch;
-                s6.win = h6.win;
-                s6.lose = h6.lose;
+                Hud(s6, levels[0], s6.Retry, s6.BackToMenu);
                 break;
             case 7:
                 levels = Levels(root, 1, false);
@@ -296,13 +265,7 @@ public class Host
                     int op = o;
                     Btn(operators[o], levels[0], () => s7.Select(op));
                 }
-                var h7 = Hud(levels[0], s7.Retry, s7.BackToMenu, false);
-                s7.score = h7.score;
-                s7.timer = h7.timer;
-                s7.reply = h7.replay;
-                s7.watch = h7.watch;
-                s7.win = h7.win;
-                s7.lose = h7.lose;
+                Hud(s7, levels[0], s7.Retry, s7.BackToMenu);
                 break;
             case 8:
                 var s8 = Add<script8>(root);
@@ -314,23 +277,31 @@ public class Host
         }
     }
 
-    class Parts
-    {
-        public GameObject timer, replay, next, win, lose, watch;
-        public Text score;
-    }
-
-    // What each level of games 1 to 7 has beside its tiles: score, timer, buttons, Ads, and win and lose panels.
-    Parts Hud(GameObject level, Action replay, Action menu, bool next)
+    // What each level of games 1 to 7 has beside its tiles: score, timer, buttons (next where the script has one), Ads,
+    // and win and lose panels, handed to the script's fields by their names as Unity's inspector does.
+    void Hud(MonoBehaviour script, GameObject level, Action replay, Action menu)
     {
         var ads = Add<Ads>(level);
-        var h = new Parts { score = Label("score", level, ""), timer = Panel("timer", level, null, true), replay = Btn("replay", level, replay) };
+        Give(script, Label("score", level, ""), "score", "txt", "rekord");
+        Give(script, Panel("timer", level, null, true), "timer");
+        Give(script, Btn("replay", level, replay), "replay", "retry", "reply");
         Btn("menu", level, menu);
-        h.next = next ? Btn("next", level, ads.NextLevel) : null;
-        h.win = Panel("win", level, "You win! Tap to go on");
-        h.lose = Panel("lose", level, "You lose");
-        h.watch = ads.watch = Btn("watch", h.lose, ads.ShowVideo2x);
-        return h;
+        if (script.GetType().GetField("next") != null)
+        {
+            Give(script, Btn("next", level, ads.NextLevel), "next");
+        }
+        Give(script, Panel("win", level, "You win! Tap to go on"), "win", "finish");
+        var lose = Panel("lose", level, "You lose");
+        Give(script, lose, "lose", "lost");
+        Give(script, ads.watch = Btn("watch", lose, ads.ShowVideo2x), "watch");
+    }
+
+    static void Give(MonoBehaviour script, object value, params string[] fields)
+    {
+        foreach (var field in script.GetType().GetFields().Where(f => fields.Contains(f.Name) && f.FieldType.IsInstanceOfType(value)))
+        {
+            field.SetValue(script, value);
+        }
     }
 
     // The level panels, all hidden but the first, then a "well done" panel after the last.

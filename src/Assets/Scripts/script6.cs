@@ -118,11 +118,11 @@ public class script6 : MonoBehaviour
         {
             win.SetActive(true);
         }
-        else if (a == 2 && down1 >= sag1 && down1 >= sol1 && sag1 <= down1)
+        else if (a == 2 && down1 >= sag1 && down1 >= sol1 && up1 <= down1)
         {
             win.SetActive(true);
         }
-        else if (a == 3 && sol1 >= sag1 && sag1 <= sol1 && sol1 >= down1)
+        else if (a == 3 && sol1 >= sag1 && up1 <= sol1 && sol1 >= down1)
         {
             win.SetActive(true);
         }
