@@ -31,6 +31,7 @@ public class MenuTests : Play
         screen = Run(folder, "");
         Assert.Equal("Record: 1", Text("record4"));
         Assert.Equal("Record: 0", Text("record1"));
+        Directory.Delete(folder, true);
     }
 
     [Fact]
@@ -59,6 +60,7 @@ public class MenuTests : Play
         Do("click next");
         Assert.StartsWith("scene 2", screen);
         Assert.Equal(2, PlayerPrefs.GetInt("dailymission"));
+        Assert.Equal(0, PlayerPrefs.GetInt("level1"));
         Do("click menu", "click daily");
         Assert.StartsWith("scene 3", screen);
     }
