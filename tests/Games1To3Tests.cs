@@ -117,6 +117,10 @@ public class Games1To3Tests : Play
     public void AWatchedAdGivesASecondChance()
     {
         Start("click game1", "wait 31");
+        Advertisement.ready = false;
+        Do("click watch");
+        Assert.Contains("[watch]", screen);
+        Advertisement.ready = true;
         Advertisement.result = ShowResult.Skipped;
         Do("click watch");
         Assert.True(Shown("lose"));

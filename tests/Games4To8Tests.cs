@@ -22,7 +22,7 @@ public class Games4To8Tests : Play
         Start("click game4");
         TapInOrder();
         Assert.True(Shown("win"));
-        Do("tap", "wait 0.1");
+        Do("tap", "tap", "wait 0.1");
         Assert.Equal("Score 1", Text("score"));
         Assert.Equal(6, Names("num", "").Length);
         Do("click menu");
@@ -110,6 +110,18 @@ public class Games4To8Tests : Play
         Assert.Equal(5, PlayerPrefs.GetInt("time"));
         Do("click menu");
         Assert.Equal("Record: 2", Text("record7"));
+    }
+
+    [Fact]
+    public void Game7DivisionByZeroLoses()
+    {
+        Start("click game7", "click game7");
+        while (Number("second") != 0)
+        {
+            Do("click replay");
+        }
+        Do("click divide");
+        Assert.True(Shown("lose"));
     }
 
     [Fact]

@@ -16,6 +16,7 @@ public abstract class Play
     {
         PlayerPrefs.DeleteAll();
         Advertisement.result = ShowResult.Finished;
+        Advertisement.ready = true;
     }
 
     // Starts the program at the menu, then runs the commands.

@@ -19,9 +19,9 @@ void Start()
     }
     public void ShowVideo2x()
     {
-        watchbtn.interactable = false;
         if (Advertisement.IsReady())
         {
+            watchbtn.interactable = false;
             var options = new ShowOptions { resultCallback = HandleShowResult };
             Advertisement.Show("rewardedVideo", options);
         }

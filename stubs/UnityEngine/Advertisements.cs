@@ -1,5 +1,5 @@
-// A stand-in for Unity Ads: it plays no video. An interstitial is only logged; a rewarded ad reports
-// that it was watched to the end, or the result a test has set, so that Skipped and Failed can be checked.
+// A stand-in for Unity Ads: it plays no video. An interstitial is only logged; a rewarded ad is ready and reports
+// that it was watched to the end, or the readiness and result a test has set, so that Skipped and Failed can be checked.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -14,10 +14,11 @@ namespace UnityEngine.Advertisements
     public static class Advertisement
     {
         public static ShowResult result = ShowResult.Finished;
+        public static bool ready = true;
 
         public static bool IsReady()
         {
-            return true;
+            return ready;
         }
 
         public static void Show()

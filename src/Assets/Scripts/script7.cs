@@ -173,7 +173,7 @@ public class script7 : MonoBehaviour
         {
             win.SetActive(true);
         }
-        else if (a == 3 && int.Parse(txt[0].text) / int.Parse(txt[1].text) == int.Parse(txt[2].text))
+        else if (a == 3 && int.Parse(txt[1].text) != 0 && int.Parse(txt[0].text) / int.Parse(txt[1].text) == int.Parse(txt[2].text))
         {
             win.SetActive(true);
         }
