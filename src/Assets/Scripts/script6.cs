@@ -29,10 +29,10 @@ public class script6 : MonoBehaviour
     private void Start()
     {
         time1 = time;
-        sag = UnityEngine.Random.Range(0, btn.Length / 2);
-        sol = UnityEngine.Random.Range(0, btn.Length / 2);
+        sag = Random.Range(0, btn.Length / 2);
+        sol = Random.Range(0, btn.Length / 2);
         max = btn.Length - (sag + sol);
-        up = UnityEngine.Random.Range(0, max);
+        up = Random.Range(0, max);
         down = max - up;
         sag1 = sag;
         sol1 = sol;

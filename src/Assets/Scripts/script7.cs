@@ -48,7 +48,7 @@ public class script7 : MonoBehaviour
         {
             if (i == 0)
             {
-                 a = UnityEngine.Random.Range(0, ilk);
+                 a = Random.Range(0, ilk);
                 cem = a;
                 txt[i].text = a.ToString();
             }
@@ -56,32 +56,32 @@ public class script7 : MonoBehaviour
             {
                 if (s == -1)
                 {
-                    s = UnityEngine.Random.Range(0, 4);
+                    s = Random.Range(0, 4);
                 }
                 if (s == 0)
                 {
-                     a = UnityEngine.Random.Range(begin/3, toplama);
+                     a = Random.Range(begin/3, toplama);
                      cem += a;
                     txt[i].text = a.ToString();
                     s = -1;
                 }
                 else if (s == 1)
                 {
-                     a = UnityEngine.Random.Range(begin/3, cixma);
+                     a = Random.Range(begin/3, cixma);
                      cem -= a;
                     txt[i].text = a.ToString();
                     s = -1;
                 }
                 else if (s == 2)
                 {
-                     a = UnityEngine.Random.Range(begin/3, vurma);
+                     a = Random.Range(begin/3, vurma);
                      cem *= a;
                     txt[i].text = a.ToString();
                     s = -1;
                 }
                 else if (s == 3)
                 {
-                     a = UnityEngine.Random.Range(1, bolme);
+                     a = Random.Range(1, bolme);
                     if (cem % a == 0)
                     {
                         cem /= a;
