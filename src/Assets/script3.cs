@@ -6,7 +6,7 @@ public class script3 : MonoBehaviour {
 	public GameObject timer, lose, finish,panel,replay,watch,next;
 	public int say;
 	int [] A;
-	int a = 0, b = 0, zero,dovr;
+	int a = 0, b = 0, found,dovr;
 	float t1;
 	public float t;
 
@@ -130,19 +130,19 @@ public class script3 : MonoBehaviour {
 			for (int i = 0; i < say; i++) {
 				if (A [i] == q) {
 					b++;
-					zero++;
+					found++;
 				}
 			}
 			if (b > 0) {
 				btn [q].GetComponent<Button> ().interactable = false;
 				btn [q].GetComponent<Image> ().color = Color.cyan;
 				b = 0;
-			} else if(b==0 && zero!=say){
+			} else if(b==0 && found!=say){
 				btn [q].GetComponent<Image> ().color = Color.red;
 				lose.SetActive (true);
 			}
 
-			if (zero == say) {
+			if (found == say) {
 
 				finish.SetActive (true);
 			}
